@@ -17,6 +17,7 @@ public abstract class SceneTest
         SceneManager.loadedScene = -1;
         Input.held.Clear();
         Store.answerPaid = false;
+        (ConstantSdk.listMoreApp, ConstantSdk.rewardAdsInforObject) = (null, null);
         Environment.SetEnvironmentVariable("SDK_ANSWER", null);
     }
 
