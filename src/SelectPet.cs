@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Publishes itself in Awake so petMove can read the pet objects in Update; the flags below are set
