@@ -13,8 +13,7 @@ public class splControl : MonoBehaviour
 	public GameObject popupNetwork;
 	public GameObject spl;
 	public Button btnStartGame;
-	float timeStart;
-	float waitTime;
+	float timeSinceStart;
 
 	void Awake ()
 	{	
@@ -54,13 +53,13 @@ public class splControl : MonoBehaviour
 			PlayerPrefs.Save ();
 		}
 
-		timeStart = 0; 
+		timeSinceStart = 0; 
 
         Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID");
     }
 
 	void Update(){
-		timeStart += Time.deltaTime;
+		timeSinceStart += Time.deltaTime;
 	}
 
 	IEnumerator RunonNetWorkError1()
@@ -88,23 +87,21 @@ public class splControl : MonoBehaviour
 	{
 		// Keeps the splash up at least 6 seconds after Start. For example, finishing at 2.5
 		// seconds waits another 3.5.
-		if ((timeStart) >= 6) {
+		if (timeSinceStart >= 6) {
 			SceneManager.LoadScene(1);
 		} else {
-			waitTime = 6 - timeStart;
-			yield return new WaitForSeconds(waitTime);
+			yield return new WaitForSeconds(6 - timeSinceStart);
 			SceneManager.LoadScene(1);
 		}
 	}
 
 	IEnumerator startGame2()
 	{
-		if ((timeStart) >= 6) {
+		if (timeSinceStart >= 6) {
 			interAdControl.showAds ("start_app");
 			SceneManager.LoadScene(1);
 		} else {
-			waitTime = 6 - timeStart;
-			yield return new WaitForSeconds(waitTime);
+			yield return new WaitForSeconds(6 - timeSinceStart);
 			interAdControl.showAds ("start_app");
 			SceneManager.LoadScene(1);
 		}
